@@ -519,6 +519,7 @@ public class GameManager : MonoBehaviour
         comboText.SetCombo(comboPos, GetCombo().ToString());
         branchIndicator.SetIndicator(comboPos);
         hitBranch = false;
+        inGameScore.pops();
 
         // Each scoring hit refills one branch of ammo, but only when the bar has room.
         if (!branchAmmoBar.isFull())
@@ -742,8 +743,7 @@ public class GameManager : MonoBehaviour
                 socialManager.UnlockAchievement(2);
             }
 
-            // Only an exact score of 999 unlocks this achievement.
-            if (score == 999)
+            if (score >= 999)
             {
                 socialManager.UnlockAchievement(3);
             }

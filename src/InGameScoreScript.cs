@@ -14,6 +14,10 @@ public class InGameScoreScript : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		
+		if (isPop)
+		{
+			StartCoroutine(StartPop());
+		}
 	}
 
 	public void pops()

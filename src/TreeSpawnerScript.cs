@@ -65,9 +65,7 @@ public class TreeSpawnerScript : MonoBehaviour {
 	{
 		if (trees != null)
 		{
-			// Float Range with max trees.Length - 1 and then floored means the last tree is never
-			// chosen except with a single element.
-			int randomIndex = Mathf.FloorToInt (Random.Range (0f, trees.Length - 1));
+			int randomIndex = Random.Range (0, trees.Length);
 			Instantiate (trees[randomIndex], transform.position, Quaternion.identity);
 		}
 	}

@@ -1,0 +1,10 @@
+namespace Assets.Scripts
+{
+	public enum CharacterState
+	{
+		Inactive,
+		Flying,
+		DieAnim,
+		Die
+	}
+}

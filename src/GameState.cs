@@ -1,0 +1,12 @@
+namespace Assets.Scripts
+{
+	public enum GameState
+	{
+		TutorialAnimation,
+		Tutorial,
+		Playing,
+		GameOverCountScore,
+		GameOverPrep,
+		GameOver
+	}
+}
