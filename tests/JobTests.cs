@@ -1,0 +1,281 @@
+using System.Linq;
+using Assets.Scripts;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>One short test for each job of the game, through the example's scene.</summary>
+public class JobTests : Round
+{
+    [Fact]
+    public void FirstLaunchOpensTutorialPagesAndSkipStartsTutorial()
+    {
+        Frames(2);
+        Assert.Equal(GameState.TutorialAnimation, gm.CurrentGameState);
+        var pages = Get<TutorialScript>("TutorialPanel");
+        Assert.Equal("1 / 3", Text("PageText"));
+        pages.NextButton(0);
+        Frames(1);
+        Assert.Equal("3 / 3", Text("PageText"));
+        Assert.NotNull(GameObject.Find("Page_3"));
+        pages.NextButton(1);
+        Frames(1);
+        Assert.Equal("1 / 3", Text("PageText"));
+
+        pages.SkipButton();
+        Frames(1);
+        Assert.Equal(GameState.Tutorial, gm.CurrentGameState);
+        Assert.Null(GameObject.Find("TutorialPanel"));
+
+        Launch();
+        Assert.Equal(GameState.Tutorial, gm.CurrentGameState);
+        Assert.Null(GameObject.Find("TutorialPanel"));
+    }
+
+    [Fact]
+    public void TutorialSwipeOnTrunkGrowsBranchThenKicksCat()
+    {
+        Launch((Constants.showTutorialAtBegining, 1), (Constants.currentCat, 2));
+        Frames(1);
+        Assert.NotNull(GameObject.Find("SwipeTutorial"));
+        Assert.Equal(new[] { false, false, true, false, false }, gm.tutorialCat.Select(c => c.activeSelf));
+
+        Touch(TouchPhase.Began, Trunk);
+        Touch(TouchPhase.Moved, Trunk + new Vector2(60, 60));
+        Assert.Single(FirstTrunk.GetComponentsInChildren<TreeBranchScript>());
+        Assert.Equal(GameState.Tutorial, gm.CurrentGameState);
+        Touch(TouchPhase.Ended, Trunk + new Vector2(60, 60));
+        Frames(1);
+
+        Assert.Null(GameObject.Find("SwipeTutorial"));
+        Assert.Equal(GameState.Playing, gm.CurrentGameState);
+        Assert.Equal(CharacterState.Flying, Player.CharState);
+        Assert.True(Cat.GetComponent<Rigidbody2D>().velocity.x > 5);
+    }
+
+    [Fact]
+    public void SwipeGrowsBranchTurnedToSwipeAndOneOnABranchUsesTheFourthPrefab()
+    {
+        Kick();
+        var first = FirstTrunk.GetComponentsInChildren<TreeBranchScript>().Single().transform;
+        Assert.Equal(0.5f, first.localScale.y, 3);
+        Assert.Equal(1f, first.localScale.x, 3);
+        Assert.Equal(315f, first.rotation.eulerAngles.z, 1);
+        Assert.Null(GameObject.Find("AmmoIcon_3"));
+
+        // A swipe of 5 units to the left: length 1, width 0.75, turned a quarter to the left, the leaf unscaled.
+        Swipe(new Vector2(496, 200), new Vector2(136, 200));
+        var second = FirstTrunk.GetComponentsInChildren<TreeBranchScript>().Select(b => b.transform).Single(b => b != first);
+        // The camera follows the cat during the swipe, so the lengths are near.
+        Assert.Equal(0.75f, second.localScale.x, 0.02f);
+        Assert.Equal(1f, second.localScale.y, 0.02f);
+        Assert.Equal(90f, second.rotation.eulerAngles.z, 1);
+        Assert.Equal(1f / second.localScale.y, second.Find("Leaf").localScale.x, 3);
+        Assert.Equal(1f / second.localScale.x, second.Find("Leaf").localScale.y, 3);
+        Assert.Null(GameObject.Find("AmmoIcon_2"));
+
+        // On that branch, left of the trunk, the fourth prefab grows at a scale made up for its parent's.
+        Swipe(new Vector2(467, 200), new Vector2(467, 416));
+        var third = second.GetComponentsInChildren<TreeBranchScript>().Select(b => b.transform).Single(b => b != second);
+        Assert.Equal("GrowBranch_3(Clone)", third.name);
+        Assert.Equal(0.6f, third.localScale.y, 0.02f);
+        Assert.Null(GameObject.Find("AmmoIcon_1"));
+    }
+
+    [Fact]
+    public void PassingTrunksScoresRisingCombosAndRefillsAmmo()
+    {
+        Kick();
+        NoClouds();
+        UntilScoreChanges();
+        // The sound switch's branch was hit at launch, so the first pass scores 10.
+        Assert.Equal(10, gm.GetScore());
+        Assert.Equal(1.5f, Get<InGameScoreScript>("InGameScore").transform.localScale.x);
+        Assert.NotNull(GameObject.Find("AmmoIcon_3"));
+        Assert.NotNull(GameObject.Find("BranchIndicator"));
+        Assert.Equal("+10", Text("ComboText"));
+        UntilScoreChanges();
+        Assert.Equal(30, gm.GetScore());
+        Assert.Equal("+20", Text("ComboText"));
+        int shown = int.Parse(Text("InGameScore"));
+        Assert.True(shown < 30);
+        UntilScoreChanges();
+        Assert.Equal(60, gm.GetScore());
+        Frames(30);
+        Assert.True(int.Parse(Text("InGameScore")) > shown);
+    }
+
+    [Fact]
+    public void BranchHitResetsComboBouncesAndTheBranchFallsAndFades()
+    {
+        Kick();
+        NoClouds();
+        UntilScoreChanges();
+        var branch = BranchAhead();
+        string sounds = Output(() => Frames(4));
+        Assert.Contains("[sound] bounce", sounds);
+        Assert.True(GameObject.Find("Character_0").GetComponent<Animator>().GetBool("CatHitBranch"));
+        Assert.NotNull(GameObject.Find("LeafParticle(Clone)"));
+        Assert.True(branch.GetComponent<FadeAway>().enabled);
+        Assert.False(branch.GetComponent<Rigidbody2D>().isKinematic);
+        float y = branch.transform.position.y;
+        UntilScoreChanges();
+        Assert.Equal(20, gm.GetScore());
+        Assert.True(branch.transform.position.y < y);
+        Frames(60);
+        Assert.True(branch == null);
+    }
+
+    [Fact]
+    public void FallingOffEndsTheRoundAndStoresAndPostsScores()
+    {
+        Kick();
+        UntilGameOver();
+        Frames(1);
+        int score = gm.GetScore();
+        Assert.True(score >= 10);
+        Assert.Equal(score, PlayerPrefs.GetInt("Highest Score"));
+        Assert.Equal(score, PlayerPrefs.GetInt("TotalScore"));
+        Assert.Equal(score, Social.scores["board_high_score"]);
+        Assert.Equal(score, Social.scores["board_total_coins"]);
+        Assert.Equal(100, Social.progress["achievement_1"]);
+        Assert.StartsWith("SCORE: " + score + "\nCOINS:", Text("GameOverScore"));
+        Assert.NotNull(GameObject.Find("BigCatPanel"));
+        Assert.Null(GameObject.Find("AmmoBar"));
+        Assert.Null(GameObject.Find("InGameScore"));
+        Assert.Null(GameObject.Find("PauseButton"));
+        Frames(90);
+        Assert.Null(Cat);
+        Assert.Contains("COINS:" + score, Text("GameOverScore"));
+    }
+
+    [Fact]
+    public void ShurikenAndFlyingCatTakeCloudsOnceAndCloudsRecycle()
+    {
+        Kick((Constants.currentCat, 1));
+        var cloud = GameObject.Find("Cloud_1");
+        var shuriken = Player.characters[1].GetComponent<CharacterScript>().particles[0];
+        int score = gm.GetScore();
+        Object.Instantiate(shuriken, cloud.transform.position, Quaternion.identity);
+        Frames(1);
+        int points = gm.GetScore() - score;
+        Assert.InRange(points, 1, 4);
+        Assert.Equal("+" + points, Text("CloudText"));
+        Assert.Equal(points, Social.progress["achievement_shuriken"]);
+        Assert.Equal(0, cloud.GetComponent<SpriteRenderer>().color.a);
+        Object.Instantiate(shuriken, cloud.transform.position, Quaternion.identity);
+        Frames(1);
+        Assert.Equal(score + points, gm.GetScore());
+
+        var other = GameObject.Find("Cloud_2");
+        other.transform.position = Cat.transform.position + new Vector3(2, 0);
+        Frames(1);
+        other.transform.position = Cat.transform.position;
+        Frames(1);
+        Assert.True(gm.GetScore() > score + points);
+
+        cloud.transform.position = new Vector3(gm.getCameraLeft() - 5, 2);
+        Frames(1);
+        Assert.True(cloud.transform.position.x > gm.getCameraRight());
+        Assert.True(cloud.GetComponent<Collider2D>().enabled);
+        UntilGameOver();
+        Frames(1);
+        Assert.Null(GameObject.Find("Cloud_1"));
+    }
+
+    [Fact]
+    public void RocketCatScoresAboveTheScreenWithGrowingBonus()
+    {
+        Kick((Constants.currentCat, 2));
+        NoClouds();
+        while (GameObject.Find("RocketBonus_1(Clone)") == null) Frames(1);
+        Assert.Equal(1, Social.progress["achievement_rocket"]);
+        Frames(61);
+        Assert.NotNull(GameObject.Find("RocketBonus_2(Clone)"));
+        Assert.Equal(2, Social.progress["achievement_rocket"]);
+        Frames(61);
+        Assert.NotNull(GameObject.Find("RocketBonus_3(Clone)"));
+    }
+
+    [Fact]
+    public void PirateCoinsScoreOnSpawnAndFlyToTheScore()
+    {
+        Kick((Constants.currentCat, 3));
+        NoClouds();
+        UntilScoreChanges();
+        int score = gm.GetScore();
+        BranchAhead();
+        Frames(4);
+        var coin = GameObject.Find("PirateCoin(Clone)");
+        Assert.NotNull(coin);
+        Assert.InRange(gm.GetScore() - score, 2, 4);
+        Assert.Equal(1, Social.progress["achievement_pirate"]);
+        var target = GameObject.Find("ScoreTarget").transform;
+        float distance = (coin.transform.position - target.position).magnitude;
+        Frames(10);
+        Assert.True((coin.transform.position - target.position).magnitude < distance);
+    }
+
+    [Fact]
+    public void WorldSpawnsTreesAndPebblesAheadAndCameraFollowsRightOnly()
+    {
+        Kick();
+        Assert.Equal(gm.getCameraLeft() - 0.5f, GameObject.Find("Boundary").transform.position.x, 1);
+        float cameraX = Camera.main.transform.position.x;
+        bool treeA = false, treeB = false, pebbles = false;
+        while (gm.CurrentGameState != GameState.GameOver)
+        {
+            Frames(1);
+            Assert.True(Camera.main.transform.position.x >= cameraX);
+            cameraX = Camera.main.transform.position.x;
+            treeA |= GameObject.Find("TreeA(Clone)") != null;
+            treeB |= GameObject.Find("TreeB(Clone)") != null;
+            var pebble = GameObject.Find("Pebble_1(Clone)") ?? GameObject.Find("Pebble_2(Clone)");
+            if (pebble != null && Cat.GetComponent<Rigidbody2D>().velocity.x > 0)
+                pebbles |= System.Math.Abs(pebble.GetComponent<Rigidbody2D>().velocity.x + 0.3f * Cat.GetComponent<Rigidbody2D>().velocity.x) < 0.01f;
+        }
+        Assert.True(treeA && treeB && pebbles);
+        Assert.Null(GameObject.Find("Tree_1st"));
+    }
+
+    [Fact]
+    public void PauseFreezesSpeedSwipesAndScoreDisplay()
+    {
+        Kick(("Highest Score", 500));
+        Assert.Equal(1.25f, Time.timeScale, 3);
+        gm.SetScore(1000);
+        Frames(1);
+        Assert.Equal(1.5f, Time.timeScale, 3);
+        gm.SetPauseState(true);
+        gm.SetScore(0);
+        Swipe(Trunk, Trunk + new Vector2(0, 100));
+        Assert.Equal(1.5f, Time.timeScale, 3);
+        Assert.Single(FirstTrunk.GetComponentsInChildren<TreeBranchScript>());
+        Assert.Equal("1000", Text("InGameScore"));
+        gm.SetPauseState(false);
+        Frames(1);
+        Assert.Equal(1.25f, Time.timeScale, 3);
+        Assert.Equal("0", Text("InGameScore"));
+    }
+
+    [Fact]
+    public void IndicatorShowsAboveTheScreenAtTheCatsXSmallerWhenFarther()
+    {
+        Kick();
+        while (GameObject.Find("Indicator_0") == null) Frames(1);
+        Frames(1);
+        var indicator = GameObject.Find("Indicator_0").transform;
+        Assert.Equal(Cat.transform.position.x, indicator.position.x, 3);
+        Assert.Equal(gm.getCameraTop(), indicator.position.y, 3);
+        float near = indicator.localScale.x;
+        Frames(30);
+        Assert.True(indicator.localScale.x < near);
+        while (GameObject.Find("Indicator_0") != null) Frames(1);
+        Assert.True(Cat.transform.position.y < gm.getCameraTop() + 1);
+    }
+
+    void NoClouds()
+    {
+        for (int i = 1; i <= 4; i++) Object.Destroy(GameObject.Find("Cloud_" + i));
+    }
+}
