@@ -274,6 +274,190 @@ public class JobTests : Round
         Assert.True(Cat.transform.position.y < gm.getCameraTop() + 1);
     }
 
+    [Fact]
+    public void BigCatsShowTheCurrentOneAndEachState()
+    {
+        Kick();
+        UntilGameOver();
+        Frames(1);
+        Assert.NotNull(GameObject.Find("Image_Big Cat_0"));
+        Assert.Null(GameObject.Find("LockedText"));
+        string said = Text("Words");
+        Frames(250);
+        Assert.NotEqual(said, Text("Words"));
+
+        var manager = Get<BigCatManager>("BigCatManager");
+        manager.CharacterChange();
+        Frames(1);
+        Assert.Null(GameObject.Find("Image_Big Cat_0"));
+        Assert.Equal("READY TO UNLOCK!", Text("LockedText"));
+        Assert.Equal("100", Text("Price"));
+        manager.CharacterChange();
+        Frames(1);
+        Assert.Equal("LOCKED", Text("LockedText"));
+        Assert.Equal(0, PlayerPrefs.GetInt(Constants.currentCat));
+        manager.CharacterChange();
+        manager.CharacterChange();
+        Frames(1);
+        Assert.Equal("Coming Soon!", Text("LockedText"));
+    }
+
+    [Fact]
+    public void TotalCoinsMakeACatReadyToUnlockAndFewerLockItAgain()
+    {
+        Launch();
+        gm.AddTotalScore(99);
+        Assert.Equal(0, PlayerPrefs.GetInt(Constants.charState_1));
+        gm.AddTotalScore(1);
+        Assert.Equal(2, PlayerPrefs.GetInt(Constants.charState_1));
+        Assert.Equal(0, PlayerPrefs.GetInt(Constants.charState_2));
+        gm.AddTotalScore(-1);
+        Assert.Equal(0, PlayerPrefs.GetInt(Constants.charState_1));
+    }
+
+    [Fact]
+    public void UnlockingTakesThePriceMakesTheCatCurrentAndRevealsIt()
+    {
+        Kick((Constants.totalScore, 200));
+        UntilGameOver();
+        int coins = PlayerPrefs.GetInt(Constants.totalScore);
+        var manager = Get<BigCatManager>("BigCatManager");
+        manager.CharacterChange();
+        manager.OpenConfirmPanel();
+        Assert.NotNull(GameObject.Find("UnlockConfirmPanel"));
+        manager.UnlockCharButtonAction();
+        Assert.Null(GameObject.Find("UnlockConfirmPanel"));
+        Assert.Equal(1, PlayerPrefs.GetInt(Constants.charState_1));
+        Assert.Equal(coins - 100, PlayerPrefs.GetInt(Constants.totalScore));
+        Assert.Equal(1, PlayerPrefs.GetInt(Constants.currentCat));
+        Assert.Equal(100, Social.progress["achievement_cat_1"]);
+        Assert.NotNull(GameObject.Find("OrangeCat"));
+        Get<UnlockPanelOrangeCatScript>("OrangeCat").TimeToShowNewCat();
+        Assert.Equal("Ninja Cat", Text("CatName"));
+        Get<UnlockPanelScript>("UnlockPanel").BackToGameOver();
+        Assert.Null(GameObject.Find("UnlockPanel"));
+
+        Launch();
+        Assert.NotNull(Cat.transform.Find("Character_1"));
+        Assert.Null(Cat.transform.Find("Character_0"));
+    }
+
+    [Fact]
+    public void RewardAdsGiveCoinsOnlyWhenFinished()
+    {
+        Kick();
+        UntilGameOver();
+        Assert.NotNull(GameObject.Find("FreeCoinsAdsButton"));
+        Assert.NotNull(GameObject.Find("DoubleCoinsAdsButton"));
+        var ads = Get<AdsManagerScript>("AdsManager");
+        int coins = PlayerPrefs.GetInt(Constants.totalScore), score = gm.GetScore();
+
+        foreach (var result in new[] { UnityEngine.Advertisements.ShowResult.Skipped, UnityEngine.Advertisements.ShowResult.Failed })
+        {
+            UnityEngine.Advertisements.Advertisement.nextResult = result;
+            ads.ShowFreeCoinsAds();
+            ads.ShowDoubleCoinsAds();
+        }
+        Assert.Equal(coins, PlayerPrefs.GetInt(Constants.totalScore));
+        Assert.Null(GameObject.Find("RewardPanel"));
+
+        UnityEngine.Advertisements.Advertisement.nextResult = UnityEngine.Advertisements.ShowResult.Finished;
+        ads.ShowFreeCoinsAds();
+        int reward = gm.GetRewardCoins();
+        Assert.InRange(reward, 20, 59);
+        Assert.Equal(coins + reward, PlayerPrefs.GetInt(Constants.totalScore));
+        Frames(1);
+        Assert.Equal(reward.ToString(), Text("RewardCoinText"));
+        Frames(125);
+        Assert.Null(GameObject.Find("RewardPanel"));
+        Assert.InRange(gm.GetTotalScoresToAdd(), 1, reward);
+        Frames(120);
+        Assert.Contains("COINS:" + (coins + reward), Text("GameOverScore"));
+
+        ads.ShowDoubleCoinsAds();
+        Assert.Equal(coins + reward + score, PlayerPrefs.GetInt(Constants.totalScore));
+    }
+
+    [Fact]
+    public void InterstitialCounterCountsDownAndAnAdShowsWhenReady()
+    {
+        Launch();
+        var ads = Get<AdsManagerScript>("AdsManager");
+        ads.Count();
+        ads.Count();
+        Assert.Equal(-2, PlayerPrefs.GetInt("AdsCounter"));
+        Assert.Contains("[ad] interstitial shown", Output(ads.ShowAds));
+    }
+
+    [Fact]
+    public void RateBoardOpensOnceAtAGameOverOf500()
+    {
+        Kick();
+        gm.SetScore(500);
+        UntilGameOver();
+        Frames(1);
+        Assert.NotNull(GameObject.Find("RateBoard"));
+        Assert.Equal(0, Time.timeScale);
+        Assert.Equal(1, PlayerPrefs.GetInt("showRate"));
+
+        Kick();
+        gm.SetScore(600);
+        UntilGameOver();
+        Frames(1);
+        Assert.Null(GameObject.Find("RateBoard"));
+    }
+
+    [Fact]
+    public void SoundCatLandingTurnsSoundOnAndSoundsPlayOnlyWhenOn()
+    {
+        Assert.False(gm.isPlaySoundEffect());
+        Frames(1);
+        Assert.Equal(1, PlayerPrefs.GetInt(Constants.soundEffectState));
+        Assert.True(Get<SpinScript>("SoundCat").enabled);
+        Assert.True(Get<FadeAway>("SoundBranch").enabled);
+
+        Kick();
+        PlayerPrefs.SetInt(Constants.soundEffectState, 0);
+        Assert.DoesNotContain("[sound]", Output(UntilScoreChanges));
+        PlayerPrefs.SetInt(Constants.soundEffectState, 1);
+        Assert.Contains("[sound] point", Output(UntilScoreChanges));
+    }
+
+    [Fact]
+    public void GameOverAt1000ReportsLeaderboardsAndScoreAchievements()
+    {
+        Kick();
+        while (gm.CurrentGameState != GameState.GameOverPrep) Frames(1);
+        gm.SetScore(1000);
+        UntilGameOver();
+        foreach (var n in new[] { 1, 2, 3 }) Assert.Equal(100, Social.progress["achievement_" + n]);
+        Assert.Equal(1000, Social.progress["achievement_4"]);
+        Assert.Equal(1000, Social.scores["board_high_score"]);
+        Assert.Equal(1000, Social.scores["board_total_coins"]);
+    }
+
+    [Fact]
+    public void DebugHelpersSetWhatTheyName()
+    {
+        Launch();
+        gm.SetUnlockState(1);
+        gm.SetTotalScore(50);
+        Assert.Equal(1, PlayerPrefs.GetInt(Constants.charState_1));
+        Assert.Equal(50, PlayerPrefs.GetInt(Constants.totalScore));
+        Assert.Equal(50, gm.GetTotalScores());
+        gm.SetScore(7);
+        Assert.Equal(7, gm.GetScore());
+        foreach (var key in new[] { "showRate", Constants.highScore, Constants.showTutorialAtBegining, Constants.charState_4 }) PlayerPrefs.SetInt(key, 1);
+        gm.ResetShowRatePanel();
+        gm.ResetHighScroe();
+        gm.ResetTotalScore();
+        gm.LockedAllChars();
+        gm.ResetTutorial();
+        foreach (var key in new[] { "showRate", Constants.highScore, Constants.totalScore, Constants.charState_1, Constants.charState_4, Constants.showTutorialAtBegining })
+            Assert.Equal(0, PlayerPrefs.GetInt(key));
+        Assert.Equal(0, gm.GetTotalScores());
+    }
+
     void NoClouds()
     {
         for (int i = 1; i <= 4; i++) Object.Destroy(GameObject.Find("Cloud_" + i));
