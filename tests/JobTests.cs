@@ -40,11 +40,11 @@ public class JobTests : Round
         Assert.NotNull(GameObject.Find("SwipeTutorial"));
         Assert.Equal(new[] { false, false, true, false, false }, gm.tutorialCat.Select(c => c.activeSelf));
 
-        Touch(TouchPhase.Began, Trunk);
-        Touch(TouchPhase.Moved, Trunk + new Vector2(60, 60));
+        Touch(TouchPhase.Began, Trunk());
+        Touch(TouchPhase.Moved, Trunk() + new Vector2(60, 60));
         Assert.Single(FirstTrunk.GetComponentsInChildren<TreeBranchScript>());
         Assert.Equal(GameState.Tutorial, gm.CurrentGameState);
-        Touch(TouchPhase.Ended, Trunk + new Vector2(60, 60));
+        Touch(TouchPhase.Ended, Trunk() + new Vector2(60, 60));
         Frames(1);
 
         Assert.Null(GameObject.Find("SwipeTutorial"));
@@ -64,7 +64,7 @@ public class JobTests : Round
         Assert.Null(GameObject.Find("AmmoIcon_3"));
 
         // A swipe of 5 units to the left: length 1, width 0.75, turned a quarter to the left, the leaf unscaled.
-        Swipe(new Vector2(496, 200), new Vector2(136, 200));
+        Swipe(Trunk(56), Trunk(56) - new Vector2(360, 0));
         var second = FirstTrunk.GetComponentsInChildren<TreeBranchScript>().Select(b => b.transform).Single(b => b != first);
         // The camera follows the cat during the swipe, so the lengths are near.
         Assert.Equal(0.75f, second.localScale.x, 0.02f);
@@ -75,7 +75,7 @@ public class JobTests : Round
         Assert.Null(GameObject.Find("AmmoIcon_2"));
 
         // On that branch, left of the trunk, the fourth prefab grows at a scale made up for its parent's.
-        Swipe(new Vector2(467, 200), new Vector2(467, 416));
+        Swipe(Trunk(56) - new Vector2(29, 0), Trunk(272) - new Vector2(29, 0));
         var third = second.GetComponentsInChildren<TreeBranchScript>().Select(b => b.transform).Single(b => b != second);
         Assert.Equal("GrowBranch_3(Clone)", third.name);
         Assert.Equal(0.6f, third.localScale.y, 0.02f);
@@ -248,7 +248,7 @@ public class JobTests : Round
         Assert.Equal(1.5f, Time.timeScale, 3);
         gm.SetPauseState(true);
         gm.SetScore(0);
-        Swipe(Trunk, Trunk + new Vector2(0, 100));
+        Swipe(Trunk(), Trunk(100));
         Assert.Equal(1.5f, Time.timeScale, 3);
         Assert.Single(FirstTrunk.GetComponentsInChildren<TreeBranchScript>());
         Assert.Equal("1000", Text("InGameScore"));

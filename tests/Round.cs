@@ -12,7 +12,8 @@ using Xunit;
 public abstract class Round
 {
     protected GameManager gm;
-    protected static readonly Vector2 Trunk = new Vector2(496, 144);
+    /// <summary>Tree_1st's trunk on the screen now, at its middle (496, 144 at launch) and dy pixels above.</summary>
+    protected static Vector2 Trunk(float dy = 0) => (Vector2)Camera.main.WorldToScreenPoint(FirstTrunk.transform.position) + new Vector2(0, dy);
 
     protected Round()
     {
@@ -54,7 +55,7 @@ public abstract class Round
     protected void Kick(params (string key, int value)[] prefs)
     {
         Launch(prefs.Append((Constants.showTutorialAtBegining, 1)).ToArray());
-        Swipe(Trunk, Trunk + new Vector2(60, 60));
+        Swipe(Trunk(), Trunk() + new Vector2(60, 60));
         Frames(2);
     }
 
