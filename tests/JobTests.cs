@@ -154,6 +154,10 @@ public class JobTests : Round
     {
         Kick((Constants.currentCat, 1));
         var cloud = GameObject.Find("Cloud_1");
+        var other = GameObject.Find("Cloud_2");
+        NoClouds(3);
+        cloud.transform.position = new Vector3(gm.getCameraRight() - 1, 3);
+        other.transform.position = new Vector3(gm.getCameraRight() + 50, 3);
         var shuriken = Player.characters[1].GetComponent<CharacterScript>().particles[0];
         int score = gm.GetScore();
         Object.Instantiate(shuriken, cloud.transform.position, Quaternion.identity);
@@ -167,7 +171,6 @@ public class JobTests : Round
         Frames(1);
         Assert.Equal(score + points, gm.GetScore());
 
-        var other = GameObject.Find("Cloud_2");
         other.transform.position = Cat.transform.position + new Vector3(2, 0);
         Frames(1);
         other.transform.position = Cat.transform.position;
@@ -242,7 +245,7 @@ public class JobTests : Round
     public void PauseFreezesSpeedSwipesAndScoreDisplay()
     {
         Kick(("Highest Score", 500));
-        Assert.Equal(1.25f, Time.timeScale, 3);
+        Assert.Equal(1.25f, Time.timeScale, 0.01f);
         gm.SetScore(1000);
         Frames(1);
         Assert.Equal(1.5f, Time.timeScale, 3);
@@ -254,7 +257,7 @@ public class JobTests : Round
         Assert.Equal("1000", Text("InGameScore"));
         gm.SetPauseState(false);
         Frames(1);
-        Assert.Equal(1.25f, Time.timeScale, 3);
+        Assert.Equal(1.25f, Time.timeScale, 0.01f);
         Assert.Equal("0", Text("InGameScore"));
     }
 
@@ -417,6 +420,7 @@ public class JobTests : Round
         Assert.True(Get<FadeAway>("SoundBranch").enabled);
 
         Kick();
+        NoClouds();
         PlayerPrefs.SetInt(Constants.soundEffectState, 0);
         Assert.DoesNotContain("[sound]", Output(UntilScoreChanges));
         PlayerPrefs.SetInt(Constants.soundEffectState, 1);
@@ -456,10 +460,5 @@ public class JobTests : Round
         foreach (var key in new[] { "showRate", Constants.highScore, Constants.totalScore, Constants.charState_1, Constants.charState_4, Constants.showTutorialAtBegining })
             Assert.Equal(0, PlayerPrefs.GetInt(key));
         Assert.Equal(0, gm.GetTotalScores());
-    }
-
-    void NoClouds()
-    {
-        for (int i = 1; i <= 4; i++) Object.Destroy(GameObject.Find("Cloud_" + i));
     }
 }

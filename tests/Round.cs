@@ -84,6 +84,11 @@ public abstract class Round
         return UnityEngine.Object.Instantiate(prefab, Cat.transform.position + (Vector3)(body.velocity * 0.05f), Quaternion.identity);
     }
 
+    protected static void NoClouds(int from = 1)
+    {
+        for (int i = from; i <= 4; i++) UnityEngine.Object.Destroy(GameObject.Find("Cloud_" + i));
+    }
+
     protected static string Output(Action action)
     {
         var old = Console.Out;
