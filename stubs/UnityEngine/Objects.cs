@@ -127,8 +127,6 @@ namespace UnityEngine
         public bool activeSelf { get; internal set; } = true;
         public Transform transform { get; private set; }
 
-        public GameObject() : this("New Game Object") { }
-
         /// <summary>Like Unity, a RectTransform among the types replaces the Transform.</summary>
         public GameObject(string name, params Type[] types)
         {
