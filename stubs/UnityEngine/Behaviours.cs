@@ -61,7 +61,8 @@ namespace UnityEngine
             foreach (var r in repeats.ToList())
                 if (!destroyed && Time.time >= r.next)
                 {
-                    r.next += r.rate;
+                    // Calls missed while the object was inactive are not made up.
+                    while (r.next <= Time.time) r.next += r.rate;
                     Host.Send(this, r.method);
                 }
         }
