@@ -123,7 +123,7 @@ namespace UnityEngine
             objects.RemoveAll(o => o.destroyed);
         }
 
-        static List<GameObject> Live() => objects.Where(o => o.inScene && o.activeInHierarchy).ToList();
+        internal static List<GameObject> Live() => objects.Where(o => o.inScene && o.activeInHierarchy).ToList();
 
         static IEnumerable<MonoBehaviour> Behaviours(bool startedOnly) =>
             Live().SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList()

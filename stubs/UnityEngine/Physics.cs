@@ -81,7 +81,7 @@ namespace UnityEngine
         }
 
         static List<Collider2D> Colliders() =>
-            Host.objects.Where(o => o.inScene && o.activeInHierarchy).SelectMany(o => o.components.OfType<Collider2D>()).Where(c => c.enabled).ToList();
+            Host.Live().SelectMany(o => o.components.OfType<Collider2D>()).Where(c => c.enabled).ToList();
 
         static Vector2 Closest((Vector2 min, Vector2 max) box, Vector2 p) =>
             new Vector2(Mathf.Clamp(p.x, box.min.x, box.max.x), Mathf.Clamp(p.y, box.min.y, box.max.y));
@@ -106,7 +106,7 @@ namespace UnityEngine
 
         internal static void Step(float dt)
         {
-            var bodies = Host.objects.Where(o => o.inScene && o.activeInHierarchy).Select(o => o.GetComponent<Rigidbody2D>()).Where(b => b != null).ToList();
+            var bodies = Host.Live().Select(o => o.GetComponent<Rigidbody2D>()).Where(b => b != null).ToList();
             foreach (var body in bodies)
             {
                 if (!body.isKinematic) body.velocity += new Vector2(0, -9.81f) * (body.gravityScale * dt);
