@@ -25,17 +25,25 @@ public class SocialManagerScript : MonoBehaviour {
 
 	public void SubmitAchievement(int amount, int n)
 	{
-		Report(achievements[n], amount);
+		AddSteps(achievements[n], amount);
 	}
 
 	public void SubmitAchievement(int amount, ScoreType type)
 	{
-		Report(scoreAchievements[(int)type], amount);
+		AddSteps(scoreAchievements[(int)type], amount);
 	}
 
 	public void UnlockCharsAchivements(int charNum)
 	{
 		Report(charAchievements[charNum], 100.0);
+	}
+
+	/// <summary>Incremental achievements: the amount adds to the count kept for the id, and the new count is reported.</summary>
+	void AddSteps(string id, int amount)
+	{
+		int count = PlayerPrefs.GetInt(id) + amount;
+		PlayerPrefs.SetInt(id, count);
+		Report(id, count);
 	}
 
 	void Report(string id, double progress)
