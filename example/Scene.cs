@@ -42,6 +42,7 @@ public static class Scene
         var players = Obj("PLAYERS", -5, 1, null, typeof(Rigidbody2D), typeof(CircleCollider2D));
         players.tag = "Player";
         players.GetComponent<Rigidbody2D>().gravityScale = 0;
+        players.GetComponent<CircleCollider2D>().sharedMaterial = new PhysicsMaterial2D { bounciness = 0.5f };
         var player = players.AddComponent<PlayerScript>();
         player.maxVel = 20;
         player.rotateSpeed = 5;
@@ -63,6 +64,7 @@ public static class Scene
         shuriken.GetComponent<BoxCollider2D>().isTrigger = true;
         shuriken.GetComponent<BoxCollider2D>().size = new Vector2(0.5f, 0.5f);
         var coin = Fragment("PirateCoin");
+        coin.GetComponent<Rigidbody2D>().gravityScale = 0;
         var move = coin.AddComponent<MoveToObjScript>();
         move.isPirateParticle = true;
         move.targetName = "ScoreTarget";
@@ -75,7 +77,7 @@ public static class Scene
         player.indicators = new GameObject[5];
         for (int i = 0; i < 5; i++)
         {
-            var character = Obj("Character_" + i, -5, 1, players.transform, typeof(SpriteRenderer), typeof(TrailRenderer), typeof(AudioSource), typeof(Animator));
+            var character = Obj("Character_" + i, 0, 0, players.transform, typeof(SpriteRenderer), typeof(TrailRenderer), typeof(AudioSource), typeof(Animator));
             character.SetActive(false);
             var script = character.AddComponent<CharacterScript>();
             script.particles = new[] { particles[i] };
@@ -339,7 +341,9 @@ public static class Scene
         branch.GetComponent<BoxCollider2D>().size = size;
         branch.GetComponent<Rigidbody2D>().isKinematic = true;
         branch.AddComponent<TreeBranchScript>().bounceSound = Clip("branch");
-        foreach (var target in new[] { branch, Obj("Leaf", 0, size.y / 2, branch.transform, typeof(SpriteRenderer)) })
+        var leaf = Obj("Leaf", 0, size.y / 2, branch.transform, typeof(SpriteRenderer));
+        leaf.transform.localEulerAngles = new Vector3(0, 0, 90);
+        foreach (var target in new[] { branch, leaf })
         {
             target.AddComponent<FadeAway>().fadeSpeed = 1;
             target.GetComponent<FadeAway>().enabled = false;

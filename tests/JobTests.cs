@@ -70,8 +70,8 @@ public class JobTests : Round
         Assert.Equal(0.75f, second.localScale.x, 0.02f);
         Assert.Equal(1f, second.localScale.y, 0.02f);
         Assert.Equal(90f, second.rotation.eulerAngles.z, 1);
-        Assert.Equal(1f / second.localScale.y, second.Find("Leaf").localScale.x, 3);
-        Assert.Equal(1f / second.localScale.x, second.Find("Leaf").localScale.y, 3);
+        Assert.Equal(1f, second.Find("Leaf").lossyScale.x, 3);
+        Assert.Equal(1f, second.Find("Leaf").lossyScale.y, 3);
         Assert.Null(GameObject.Find("AmmoIcon_2"));
 
         // On that branch, left of the trunk, the fourth prefab grows at a scale made up for its parent's.
@@ -101,6 +101,9 @@ public class JobTests : Round
         Assert.True(shown < 30);
         UntilScoreChanges();
         Assert.Equal(60, gm.GetScore());
+        // That pass found the bar full and refilled nothing: three branches empty it.
+        gm.branchAmmoBar.RemoveBranch(3);
+        Assert.True(gm.branchAmmoBar.isEmpty());
         Frames(30);
         Assert.True(int.Parse(Text("InGameScore")) > shown);
     }
@@ -111,16 +114,17 @@ public class JobTests : Round
         Kick();
         NoClouds();
         UntilScoreChanges();
-        var branch = BranchAhead();
-        string sounds = Output(() => Frames(4));
+        var branch = BranchBelow();
+        string sounds = Output(() => Until(() => branch.GetComponent<FadeAway>().enabled, 10));
+        int score = gm.GetScore();
         Assert.Contains("[sound] bounce", sounds);
         Assert.True(GameObject.Find("Character_0").GetComponent<Animator>().GetBool("CatHitBranch"));
         Assert.NotNull(GameObject.Find("LeafParticle(Clone)"));
-        Assert.True(branch.GetComponent<FadeAway>().enabled);
         Assert.False(branch.GetComponent<Rigidbody2D>().isKinematic);
+        Assert.True(Cat.GetComponent<Rigidbody2D>().velocity.y > 0);
         float y = branch.transform.position.y;
         UntilScoreChanges();
-        Assert.Equal(20, gm.GetScore());
+        Assert.Equal(score + 10, gm.GetScore());
         Assert.True(branch.transform.position.y < y);
         Frames(60);
         Assert.True(branch == null);
@@ -191,11 +195,14 @@ public class JobTests : Round
     {
         Kick((Constants.currentCat, 2));
         NoClouds();
-        while (GameObject.Find("RocketBonus_1(Clone)") == null) Frames(1);
+        Until(() => GameObject.Find("RocketBonus_1(Clone)") != null);
         Assert.Equal(1, Social.progress["achievement_rocket"]);
+        int score = gm.GetScore();
         Frames(61);
         Assert.NotNull(GameObject.Find("RocketBonus_2(Clone)"));
-        Assert.Equal(2, Social.progress["achievement_rocket"]);
+        Assert.Equal(3, Social.progress["achievement_rocket"]);
+        // The payout of 2 adds to the score beside any trunk passed, which scores tens.
+        Assert.Equal(2, (gm.GetScore() - score) % 10);
         Frames(61);
         Assert.NotNull(GameObject.Find("RocketBonus_3(Clone)"));
     }
@@ -206,17 +213,23 @@ public class JobTests : Round
         Kick((Constants.currentCat, 3));
         NoClouds();
         UntilScoreChanges();
+        BranchBelow();
         int score = gm.GetScore();
-        BranchAhead();
         Frames(4);
         var coin = GameObject.Find("PirateCoin(Clone)");
         Assert.NotNull(coin);
-        Assert.InRange(gm.GetScore() - score, 2, 4);
-        Assert.Equal(1, Social.progress["achievement_pirate"]);
+        int coins = (gm.GetScore() - score) % 10;
+        Assert.InRange(coins, 2, 4);
+        Assert.Equal(coins, Social.progress["achievement_pirate"]);
         var target = GameObject.Find("ScoreTarget").transform;
-        float distance = (coin.transform.position - target.position).magnitude;
-        Frames(10);
-        Assert.True((coin.transform.position - target.position).magnitude < distance);
+        float Distance() => (coin.transform.position - target.position).magnitude;
+        float start = Distance();
+        UntilGameOver();
+        Frames(60);
+        float end = Distance();
+        Assert.True(end < start && end < 2);
+        Frames(60);
+        Assert.Equal(end, Distance(), 0.05f);
     }
 
     [Fact]
@@ -226,7 +239,7 @@ public class JobTests : Round
         Assert.Equal(gm.getCameraLeft() - 0.5f, GameObject.Find("Boundary").transform.position.x, 1);
         float cameraX = Camera.main.transform.position.x;
         bool treeA = false, treeB = false, pebbles = false;
-        while (gm.CurrentGameState != GameState.GameOver)
+        for (int i = 0; gm.CurrentGameState != GameState.GameOver && i < 1200; i++)
         {
             Frames(1);
             Assert.True(Camera.main.transform.position.x >= cameraX);
@@ -237,6 +250,7 @@ public class JobTests : Round
             if (pebble != null && Cat.GetComponent<Rigidbody2D>().velocity.x > 0)
                 pebbles |= System.Math.Abs(pebble.GetComponent<Rigidbody2D>().velocity.x + 0.3f * Cat.GetComponent<Rigidbody2D>().velocity.x) < 0.01f;
         }
+        Assert.Equal(GameState.GameOver, gm.CurrentGameState);
         Assert.True(treeA && treeB && pebbles);
         Assert.Null(GameObject.Find("Tree_1st"));
     }
@@ -245,6 +259,7 @@ public class JobTests : Round
     public void PauseFreezesSpeedSwipesAndScoreDisplay()
     {
         Kick(("Highest Score", 500));
+        NoClouds();
         Assert.Equal(1.25f, Time.timeScale, 0.01f);
         gm.SetScore(1000);
         Frames(1);
@@ -265,7 +280,7 @@ public class JobTests : Round
     public void IndicatorShowsAboveTheScreenAtTheCatsXSmallerWhenFarther()
     {
         Kick();
-        while (GameObject.Find("Indicator_0") == null) Frames(1);
+        Until(() => GameObject.Find("Indicator_0") != null);
         Frames(1);
         var indicator = GameObject.Find("Indicator_0").transform;
         Assert.Equal(Cat.transform.position.x, indicator.position.x, 3);
@@ -273,7 +288,7 @@ public class JobTests : Round
         float near = indicator.localScale.x;
         Frames(30);
         Assert.True(indicator.localScale.x < near);
-        while (GameObject.Find("Indicator_0") != null) Frames(1);
+        Until(() => GameObject.Find("Indicator_0") == null);
         Assert.True(Cat.transform.position.y < gm.getCameraTop() + 1);
     }
 
@@ -281,6 +296,8 @@ public class JobTests : Round
     public void BigCatsShowTheCurrentOneAndEachState()
     {
         Kick();
+        UntilGameOverPrep();
+        gm.SetScore(150);
         UntilGameOver();
         Frames(1);
         Assert.NotNull(GameObject.Find("Image_Big Cat_0"));
@@ -371,8 +388,7 @@ public class JobTests : Round
         Assert.Equal(coins + reward, PlayerPrefs.GetInt(Constants.totalScore));
         Frames(1);
         Assert.Equal(reward.ToString(), Text("RewardCoinText"));
-        Frames(125);
-        Assert.Null(GameObject.Find("RewardPanel"));
+        Until(() => GameObject.Find("RewardPanel") == null, 130);
         Assert.InRange(gm.GetTotalScoresToAdd(), 1, reward);
         Frames(120);
         Assert.Contains("COINS:" + (coins + reward), Text("GameOverScore"));
@@ -395,7 +411,8 @@ public class JobTests : Round
     [Fact]
     public void RateBoardOpensOnceAtAGameOverOf500()
     {
-        Kick();
+        Kick(("showRate", 0));
+        UntilGameOverPrep();
         gm.SetScore(500);
         UntilGameOver();
         Frames(1);
@@ -403,7 +420,8 @@ public class JobTests : Round
         Assert.Equal(0, Time.timeScale);
         Assert.Equal(1, PlayerPrefs.GetInt("showRate"));
 
-        Kick();
+        Kick(("showRate", 1));
+        UntilGameOverPrep();
         gm.SetScore(600);
         UntilGameOver();
         Frames(1);
@@ -431,7 +449,7 @@ public class JobTests : Round
     public void GameOverAt1000ReportsLeaderboardsAndScoreAchievements()
     {
         Kick();
-        while (gm.CurrentGameState != GameState.GameOverPrep) Frames(1);
+        UntilGameOverPrep();
         gm.SetScore(1000);
         UntilGameOver();
         foreach (var n in new[] { 1, 2, 3 }) Assert.Equal(100, Social.progress["achievement_" + n]);

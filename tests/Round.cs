@@ -51,10 +51,10 @@ public abstract class Round
         Touch(TouchPhase.Ended, to);
     }
 
-    /// <summary>A later launch, the tutorial swipe on Tree_1st, and the kick.</summary>
+    /// <summary>A later launch, the rate board already seen unless set, the tutorial swipe on Tree_1st, and the kick.</summary>
     protected void Kick(params (string key, int value)[] prefs)
     {
-        Launch(prefs.Append((Constants.showTutorialAtBegining, 1)).ToArray());
+        Launch(prefs.Prepend(("showRate", 1)).Append((Constants.showTutorialAtBegining, 1)).ToArray());
         Swipe(Trunk(), Trunk() + new Vector2(60, 60));
         Frames(2);
     }
@@ -67,21 +67,27 @@ public abstract class Round
 
     protected void UntilScoreChanges()
     {
-        for (int score = gm.GetScore(), i = 0; gm.GetScore() == score && i < 600; i++) Frames(1);
+        int score = gm.GetScore();
+        Until(() => gm.GetScore() != score, 600);
     }
 
-    protected void UntilGameOver()
+    /// <summary>Frames until done, at most a bound, and then it must be done.</summary>
+    protected static void Until(Func<bool> done, int bound = 1200)
     {
-        for (int i = 0; gm.CurrentGameState != GameState.GameOver && i < 1200; i++) Frames(1);
-        Assert.Equal(GameState.GameOver, gm.CurrentGameState);
+        for (int i = 0; !done() && i < bound; i++) Frames(1);
+        Assert.True(done());
     }
 
-    /// <summary>A trunk branch in the cat's path, as trunks grow them.</summary>
-    protected static GameObject BranchAhead()
+    protected void UntilGameOverPrep() => Until(() => gm.CurrentGameState == GameState.GameOverPrep);
+
+    protected void UntilGameOver() => Until(() => gm.CurrentGameState == GameState.GameOver);
+
+    /// <summary>Once the cat falls fast, a grown branch lying flat just under its path.</summary>
+    protected GameObject BranchBelow()
     {
         var body = Cat.GetComponent<Rigidbody2D>();
-        var prefab = FirstTrunk.GetComponent<TrunkScript>().branches[0];
-        return UnityEngine.Object.Instantiate(prefab, Cat.transform.position + (Vector3)(body.velocity * 0.05f), Quaternion.identity);
+        Until(() => body.velocity.y < -5);
+        return UnityEngine.Object.Instantiate(gm.branchPrefabs[0], Cat.transform.position + (Vector3)(body.velocity * 0.05f) + new Vector3(0, -0.6f), Quaternion.Euler(0, 0, 90));
     }
 
     protected static void NoClouds(int from = 1)

@@ -9,6 +9,13 @@ public class RuleTests : Round
     [Fact]
     public void BranchesAreClampedInLengthThinWhenLongAndNeedAmmo()
     {
+        // A swipe that moves back to where it began grows an unturned branch, which the resting cat doesn't meet.
+        Launch((Constants.showTutorialAtBegining, 1));
+        Swipe(Trunk(), Trunk());
+        var unturned = FirstTrunk.GetComponentsInChildren<TreeBranchScript>().Single();
+        Assert.Equal(0f, unturned.transform.rotation.eulerAngles.z);
+        Assert.False(unturned.GetComponent<FadeAway>().enabled);
+
         Kick();
         Swipe(Trunk(-100), Trunk(600));
         var longest = FirstTrunk.GetComponentsInChildren<TreeBranchScript>().Select(b => b.transform).Single(b => b.localScale.y > 1);
@@ -29,7 +36,7 @@ public class RuleTests : Round
     }
 
     [Fact]
-    public void CatDiesOnATreePlatformOrOffTheLeftEdge()
+    public void CatDiesOnATreePlatformOrOffTheLeftOrBottomEdge()
     {
         Kick();
         Cat.transform.position = GameObject.Find("Tree_1st").transform.Find("TreePlatform").position;
@@ -42,15 +49,22 @@ public class RuleTests : Round
         Cat.transform.position = new Vector3(gm.getCameraLeft() - 1, 0);
         Frames(2);
         Assert.Equal(GameState.GameOverPrep, gm.CurrentGameState);
+
+        Kick();
+        Frames(5);
+        Cat.transform.position = new Vector3(Cat.transform.position.x, gm.getCameraBot() - 1);
+        Frames(2);
+        Assert.Equal(GameState.GameOverPrep, gm.CurrentGameState);
     }
 
     [Fact]
-    public void CoinsCountUpByOneUnder40AndNeverBelowZero()
+    public void CoinsCountUpByOneUnder40AndNeverBelowZeroAndALowerRoundKeepsTheBest()
     {
-        foreach (var (score, step) in new[] { (30, 1), (1000, 25), (2050, 50) })
+        // 1010 coins in steps of 25 overshoot the last 10.
+        foreach (var (score, step, best) in new[] { (1010, 25, 1010), (30, 1, 1010), (2050, 50, 2050) })
         {
-            Kick(("showRate", 1));
-            while (gm.CurrentGameState != GameState.GameOverPrep) Frames(1);
+            Kick();
+            UntilGameOverPrep();
             gm.SetScore(score);
             UntilGameOver();
             Assert.Equal(step, gm.GetDecreaseAmt());
@@ -58,7 +72,7 @@ public class RuleTests : Round
             Assert.Equal(0, gm.GetTotalScoresToAdd());
             Frames(1);
             Assert.Contains("COINS:" + PlayerPrefs.GetInt(Constants.totalScore), Text("GameOverScore"));
-            PlayerPrefs.DeleteAll();
+            Assert.Equal(best, PlayerPrefs.GetInt(Constants.highScore));
         }
     }
 
@@ -80,7 +94,7 @@ public class RuleTests : Round
     public void BigCatsWrapAndOnlyAReadyCatCanBeUnlocked()
     {
         Kick();
-        while (gm.CurrentGameState != GameState.GameOverPrep) Frames(1);
+        UntilGameOverPrep();
         gm.SetScore(40);
         UntilGameOver();
         var manager = Get<BigCatManager>("BigCatManager");

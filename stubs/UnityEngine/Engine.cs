@@ -11,7 +11,7 @@ namespace UnityEngine
         public static float time { get; internal set; }
         public static float deltaTime { get; internal set; }
         public static float timeScale { get; set; } = 1;
-        public static float fixedDeltaTime { get; set; } = 0.02f;
+        public static float fixedDeltaTime { get; } = 0.02f;
     }
 
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
@@ -68,7 +68,7 @@ namespace UnityEngine
             get
             {
                 var (min, max) = Physics2D.WorldBox(transform, size);
-                return new Bounds { center = (min + max) / 2, size = max - min };
+                return new Bounds { size = max - min };
             }
         }
     }
@@ -91,7 +91,7 @@ namespace UnityEngine
         public void PlayOneShot(AudioClip clip) => PlayOneShot(clip, 1);
 
         public void PlayOneShot(AudioClip clip, float volumeScale) =>
-            Console.WriteLine($"[sound] {clip?.name} volume {volumeScale:0.00} pitch {pitch:0.00}");
+            Console.WriteLine($"[sound] {clip?.name} volume {volume * volumeScale:0.00} pitch {pitch:0.00}");
     }
 
     /// <summary>Plays no animation: keeps the parameters (a trigger reads back as a set bool).</summary>
@@ -104,7 +104,6 @@ namespace UnityEngine
         public void SetBool(string name, bool value) => bools[name] = value;
         public void SetInteger(string name, int value) => ints[name] = value;
         public bool GetBool(string name) => bools.TryGetValue(name, out var v) && v;
-        public int GetInteger(string name) => ints.TryGetValue(name, out var v) ? v : 0;
     }
 
     public class ParticleSystem : Component
@@ -112,10 +111,9 @@ namespace UnityEngine
         public float startSize { get; set; } = 1;
         public float startSpeed { get; set; } = 5;
         public float emissionRate { get; set; } = 10;
-        public bool isPlaying { get; private set; }
 
-        public void Play() => isPlaying = true;
-        public void Stop() => isPlaying = false;
+        public void Play() { }
+        public void Stop() { }
     }
 
     public static class Debug

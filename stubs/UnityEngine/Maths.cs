@@ -24,7 +24,6 @@ namespace UnityEngine
         public static Vector2 operator /(Vector2 a, float d) => new Vector2(a.x / d, a.y / d);
         public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0);
         public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
-        public override string ToString() => $"({x:0.00}, {y:0.00})";
     }
 
     public struct Vector3
@@ -40,15 +39,12 @@ namespace UnityEngine
         public static Vector3 one => new Vector3(1, 1, 1);
         public static Vector3 forward => new Vector3(0, 0, 1);
         public float magnitude => MathF.Sqrt(x * x + y * y + z * z);
-        public Vector3 normalized => magnitude > 1e-5f ? this / magnitude : zero;
 
         public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => a + (b - a) * Mathf.Clamp01(t);
-        public static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
 
         public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
         public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
         public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
-        public static Vector3 operator /(Vector3 a, float d) => new Vector3(a.x / d, a.y / d, a.z / d);
         public override string ToString() => $"({x:0.00}, {y:0.00}, {z:0.00})";
 
         internal N.Vector3 ToNumerics() => new N.Vector3(x, y, z);
@@ -70,11 +66,14 @@ namespace UnityEngine
         public static Quaternion AngleAxis(float angle, Vector3 axis) =>
             new Quaternion(N.Quaternion.CreateFromAxisAngle(N.Vector3.Normalize(axis.ToNumerics()), angle * Mathf.Deg2Rad));
 
-        /// <summary>z along forward, y toward upwards.</summary>
+        /// <summary>z along forward, y toward upwards; a zero forward is identity, a zero or parallel upwards turns forward alone.</summary>
         public static Quaternion LookRotation(Vector3 forward, Vector3 upwards)
         {
+            if (forward.magnitude < 1e-5f) return identity;
             var z = N.Vector3.Normalize(forward.ToNumerics());
-            var x = N.Vector3.Normalize(N.Vector3.Cross(upwards.ToNumerics(), z));
+            var x = N.Vector3.Cross(upwards.ToNumerics(), z);
+            if (x.Length() < 1e-5f) x = N.Vector3.Cross(System.Math.Abs(z.Y) < 0.99f ? N.Vector3.UnitY : N.Vector3.UnitX, z);
+            x = N.Vector3.Normalize(x);
             var y = N.Vector3.Cross(z, x);
             var m = new N.Matrix4x4(x.X, x.Y, x.Z, 0, y.X, y.Y, y.Z, 0, z.X, z.Y, z.Z, 0, 0, 0, 0, 1);
             return new Quaternion(N.Quaternion.CreateFromRotationMatrix(m));
@@ -129,7 +128,6 @@ namespace UnityEngine
 
     public struct Bounds
     {
-        public Vector3 center;
         public Vector3 size;
     }
 

@@ -1,6 +1,7 @@
-// Stand-in for the Unity engine (not Unity's code): plain 2D physics, no bounce.
+// Stand-in for the Unity engine (not Unity's code): plain 2D physics, with a bounce off solid colliders.
 using System.Collections.Generic;
 using System.Linq;
+using N = System.Numerics;
 
 namespace UnityEngine
 {
@@ -15,10 +16,20 @@ namespace UnityEngine
         public void AddForce(Vector2 force) => velocity += force * (Time.fixedDeltaTime / mass);
     }
 
+    public class PhysicsMaterial2D : Object
+    {
+        public float bounciness;
+    }
+
     public class Collider2D : Behaviour
     {
         public bool isTrigger;
+        public PhysicsMaterial2D sharedMaterial;
         internal virtual Vector2 LocalSize => Vector2.zero;
+
+        /// <summary>The shape's point nearest p: here its world box.</summary>
+        internal virtual Vector2 Closest(Vector2 p) =>
+            new Vector2(Mathf.Clamp(p.x, Box.min.x, Box.max.x), Mathf.Clamp(p.y, Box.min.y, Box.max.y));
 
         /// <summary>The world box of the local shape through the transform.</summary>
         internal (Vector2 min, Vector2 max) Box => Physics2D.WorldBox(transform, LocalSize);
@@ -38,12 +49,23 @@ namespace UnityEngine
     {
         public Vector2 size = new Vector2(1, 1);
         internal override Vector2 LocalSize => size;
+
+        /// <summary>The box as it is turned: p clamped in the box's own frame.</summary>
+        internal override Vector2 Closest(Vector2 p)
+        {
+            var world = transform.World;
+            if (!N.Matrix4x4.Invert(world, out var inverse)) return base.Closest(p);
+            var local = N.Vector3.Transform(new N.Vector3(p.x, p.y, 0), inverse);
+            var clamped = new N.Vector3(Mathf.Clamp(local.X, -size.x / 2, size.x / 2), Mathf.Clamp(local.Y, -size.y / 2, size.y / 2), 0);
+            return Vector3.From(N.Vector3.Transform(clamped, world));
+        }
     }
 
     public class CircleCollider2D : Collider2D
     {
         public float radius = 0.5f;
         internal override Vector2 LocalSize => new Vector2(radius * 2, radius * 2);
+        internal float WorldRadius => radius * System.Math.Max(transform.lossyScale.x, transform.lossyScale.y);
     }
 
     public struct ContactPoint2D
@@ -83,9 +105,6 @@ namespace UnityEngine
         static List<Collider2D> Colliders() =>
             Host.Live().SelectMany(o => o.components.OfType<Collider2D>()).Where(c => c.enabled).ToList();
 
-        static Vector2 Closest((Vector2 min, Vector2 max) box, Vector2 p) =>
-            new Vector2(Mathf.Clamp(p.x, box.min.x, box.max.x), Mathf.Clamp(p.y, box.min.y, box.max.y));
-
         /// <summary>With zero distance, an overlap test of the circle; the nearest hit, ties to the newest object.</summary>
         public static RaycastHit2D CircleCast(Vector2 origin, float radius, Vector2 direction, float distance, int layerMask)
         {
@@ -93,7 +112,7 @@ namespace UnityEngine
             float best = float.MaxValue;
             foreach (var c in Colliders().Where(c => (layerMask & (1 << c.gameObject.layer)) != 0))
             {
-                Vector2 point = Closest(c.Box, origin);
+                Vector2 point = c.Closest(origin);
                 float d = (point - origin).magnitude;
                 if (d <= radius && (d < best || (d == best && c.gameObject.id > hit.collider.gameObject.id)))
                 {
@@ -116,7 +135,7 @@ namespace UnityEngine
             var colliders = Colliders();
             var boxes = colliders.Select(c => c.Box).ToList();
             var now = new HashSet<(int, int)>();
-            var started = new List<(Collider2D, Collider2D, Vector2)>();
+            var started = new List<(Collider2D, Collider2D, Vector2, Vector2)>();
             for (int i = 0; i < colliders.Count; i++)
                 for (int j = i + 1; j < colliders.Count; j++)
                 {
@@ -124,21 +143,61 @@ namespace UnityEngine
                     if (a.min.x > b.max.x || b.min.x > a.max.x || a.min.y > b.max.y || b.min.y > a.max.y) continue;
                     Rigidbody2D bodyA = colliders[i].Body, bodyB = colliders[j].Body;
                     if ((bodyA == null && bodyB == null) || bodyA == bodyB) continue;
+                    var point = new Vector2(
+                        (System.Math.Max(a.min.x, b.min.x) + System.Math.Min(a.max.x, b.max.x)) / 2,
+                        (System.Math.Max(a.min.y, b.min.y) + System.Math.Min(a.max.y, b.max.y)) / 2);
+                    var normal = Vector2.zero;
+                    if (!CircleMeetsBox(colliders[i], colliders[j], ref point, ref normal)) continue;
                     var key = (colliders[i].id, colliders[j].id);
                     now.Add(key);
-                    if (!touching.Contains(key))
-                        started.Add((colliders[i], colliders[j], new Vector2(
-                            (System.Math.Max(a.min.x, b.min.x) + System.Math.Min(a.max.x, b.max.x)) / 2,
-                            (System.Math.Max(a.min.y, b.min.y) + System.Math.Min(a.max.y, b.max.y)) / 2)));
+                    if (!touching.Contains(key)) started.Add((colliders[i], colliders[j], point, normal));
                 }
             touching.Clear();
             touching.UnionWith(now);
-            foreach (var (a, b, point) in started)
+            foreach (var (a, b, point, normal) in started)
             {
                 bool trigger = a.isTrigger || b.isTrigger;
+                if (!trigger)
+                {
+                    Bounce(a, b, normal);
+                    Bounce(b, a, normal * -1);
+                }
                 Notify(a, b, trigger, point);
                 Notify(b, a, trigger, point);
             }
+        }
+
+        /// <summary>
+        /// A circle against a box, the box as it is turned: the contact is the box's point nearest the
+        /// circle's centre, and the normal runs from b toward a. Other pairs keep their world boxes' overlap.
+        /// </summary>
+        static bool CircleMeetsBox(Collider2D a, Collider2D b, ref Vector2 point, ref Vector2 normal)
+        {
+            if (a is BoxCollider2D && b is CircleCollider2D)
+            {
+                bool met = CircleMeetsBox(b, a, ref point, ref normal);
+                normal = normal * -1;
+                return met;
+            }
+            if (!(a is CircleCollider2D circle) || !(b is BoxCollider2D box)) return true;
+            Vector2 centre = circle.transform.position;
+            point = box.Closest(centre);
+            normal = (centre - point).normalized;
+            return (centre - point).magnitude <= circle.WorldRadius;
+        }
+
+        /// <summary>
+        /// As the solver does before the messages: a dynamic body meeting a collider not on a dynamic body
+        /// has the part of its velocity into the other turned back, times the larger bounciness.
+        /// </summary>
+        static void Bounce(Collider2D self, Collider2D other, Vector2 normal)
+        {
+            Rigidbody2D body = self.Body, otherBody = other.Body;
+            if (body == null || body.isKinematic || (otherBody != null && !otherBody.isKinematic)) return;
+            float into = body.velocity.x * normal.x + body.velocity.y * normal.y;
+            if (into >= 0) return;
+            float bounciness = System.Math.Max(self.sharedMaterial?.bounciness ?? 0, other.sharedMaterial?.bounciness ?? 0);
+            body.velocity -= normal * (into * (1 + bounciness));
         }
 
         static void Notify(Collider2D self, Collider2D other, bool trigger, Vector2 point)

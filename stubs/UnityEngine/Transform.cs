@@ -48,7 +48,15 @@ namespace UnityEngine
             set => localRot = parentTransform == null ? value : new Quaternion(N.Quaternion.Inverse(parentTransform.rotation.q) * value.q);
         }
 
-        public Vector3 lossyScale => parentTransform == null ? localScl : Vector3.Scale(parentTransform.lossyScale, localScl);
+        /// <summary>The lengths of the world axes, so a turned child under a stretched parent reads as Unity's does.</summary>
+        public Vector3 lossyScale
+        {
+            get
+            {
+                var m = World;
+                return new Vector3(new N.Vector3(m.M11, m.M12, m.M13).Length(), new N.Vector3(m.M21, m.M22, m.M23).Length(), new N.Vector3(m.M31, m.M32, m.M33).Length());
+            }
+        }
 
         public Transform parent { get => parentTransform; set => SetParent(value); }
 

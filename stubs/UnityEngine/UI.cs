@@ -7,10 +7,7 @@ namespace UnityEngine.UI
         public Color color = Color.white;
     }
 
-    public class Image : MonoBehaviour
-    {
-        public Color color = Color.white;
-    }
+    public class Image : MonoBehaviour { }
 
     public class RawImage : MonoBehaviour
     {
