@@ -68,7 +68,7 @@ public class RuleTests : Round
             gm.SetScore(score);
             UntilGameOver();
             Assert.Equal(step, gm.GetDecreaseAmt());
-            for (int i = 0; i < 600 && gm.GetTotalScoresToAdd() > 0; i++) Frames(1);
+            Until(() => gm.GetTotalScoresToAdd() <= 0, 600);
             Assert.Equal(0, gm.GetTotalScoresToAdd());
             Frames(1);
             Assert.Contains("COINS:" + PlayerPrefs.GetInt(Constants.totalScore), Text("GameOverScore"));
@@ -123,7 +123,8 @@ public class RuleTests : Round
         }
         Assert.False(Branched(100));
         Assert.True(Branched(1000));
-        for (float x = trees.transform.position.x; trees.transform.position.x == x;) Frames(1);
+        float x = trees.transform.position.x;
+        Until(() => trees.transform.position.x != x);
         Assert.Equal(6, trees.rightRangeOffset);
     }
 }
