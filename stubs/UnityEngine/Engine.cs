@@ -94,15 +94,14 @@ namespace UnityEngine
             Console.WriteLine($"[sound] {clip?.name} volume {volume * volumeScale:0.00} pitch {pitch:0.00}");
     }
 
-    /// <summary>Plays no animation: keeps the parameters (a trigger reads back as a set bool).</summary>
+    /// <summary>Plays no animation: keeps the bool parameters (a trigger reads back as a set bool); nothing reads integers back.</summary>
     public class Animator : Behaviour
     {
         readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
-        readonly Dictionary<string, int> ints = new Dictionary<string, int>();
 
         public void SetTrigger(string name) => bools[name] = true;
         public void SetBool(string name, bool value) => bools[name] = value;
-        public void SetInteger(string name, int value) => ints[name] = value;
+        public void SetInteger(string name, int value) { }
         public bool GetBool(string name) => bools.TryGetValue(name, out var v) && v;
     }
 

@@ -28,8 +28,11 @@ namespace UnityEngine
         internal virtual Vector2 LocalSize => Vector2.zero;
 
         /// <summary>The shape's point nearest p: here its world box.</summary>
-        internal virtual Vector2 Closest(Vector2 p) =>
-            new Vector2(Mathf.Clamp(p.x, Box.min.x, Box.max.x), Mathf.Clamp(p.y, Box.min.y, Box.max.y));
+        internal virtual Vector2 Closest(Vector2 p)
+        {
+            var (min, max) = Box;
+            return new Vector2(Mathf.Clamp(p.x, min.x, max.x), Mathf.Clamp(p.y, min.y, max.y));
+        }
 
         /// <summary>The world box of the local shape through the transform.</summary>
         internal (Vector2 min, Vector2 max) Box => Physics2D.WorldBox(transform, LocalSize);
