@@ -239,8 +239,8 @@ public static class Scene
             cloud.GetComponent<Rigidbody2D>().isKinematic = true;
             cloud.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 150f / 255f);
             var script = cloud.AddComponent<CloudScript>();
-            script.minSpeed = -60;
-            script.maxSpeed = -20;
+            script.minSpeed = -1;
+            script.maxSpeed = -0.33f;
             script.minScale = 0.8f;
             script.maxScale = 1.5f;
             script.particle = Obj("CloudParticle", 0, 0, cloud.transform).AddComponent<ParticleSystem>();

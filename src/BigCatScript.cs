@@ -132,8 +132,8 @@ public class BigCatScript : MonoBehaviour {
 				if(lockedText.GetComponent<LockedTextScript>()!=null)
 				{
 					lockedText.SetActive(true);
+					lockedText.GetComponent<LockedTextScript>().ComingSoon();
 				}
-				lockedText.GetComponent<LockedTextScript>().ComingSoon();
 				dialoguePanel.SetActive(true);
 				displayText.SetState(3);
 				// Coming soon reuses the locked animation state 0.

@@ -95,9 +95,7 @@ public class CloudScript : MonoBehaviour {
 	void RandomVel ()
 	{
 		Vector3 refScale = Vector3.zero;
-		// Speed is scaled by the frame deltaTime at the time of the call, so the result depends on
-		// frame rate.
-		refScale.x = Random.Range (Time.deltaTime * minSpeed, Time.deltaTime * maxSpeed);
+		refScale.x = Random.Range (minSpeed, maxSpeed);
 		GetComponent<Rigidbody2D>().velocity = refScale;
 	}
 

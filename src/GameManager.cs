@@ -231,6 +231,9 @@ public class GameManager : MonoBehaviour
             switch (touch.phase)
             {
                 case TouchPhase.Began:
+                    // A new touch starts a new swipe, even when the last one's end was never seen
+                    // (cancelled by the system, or lifted while paused).
+                    growBranch = false;
                     if (!branchAmmoBar.isEmpty())
                     {
                         // With a zero direction and zero distance, this cast is an overlap test of

@@ -13,7 +13,7 @@ public class UnlockPanelOrangeCatScript : MonoBehaviour {
 
 	private bool isPlayParticle;
 
-	private bool isSlowStage;
+	private bool isSlowStage = true;
 	
 	public BigCatManager bcMG;
 

@@ -51,6 +51,12 @@ public class JobTests : Round
         Assert.Equal(GameState.Playing, gm.CurrentGameState);
         Assert.Equal(CharacterState.Flying, Player.CharState);
         Assert.True(Cat.GetComponent<Rigidbody2D>().velocity.x > 5);
+
+        // A touch that the system cancels ends its swipe: the next touch grows a branch of its own.
+        Touch(TouchPhase.Began, Trunk());
+        Touch(TouchPhase.Canceled, Trunk());
+        Swipe(Trunk(-60), Trunk(-60) + new Vector2(60, 0));
+        Assert.Equal(3, FirstTrunk.GetComponentsInChildren<TreeBranchScript>().Length);
     }
 
     [Fact]
