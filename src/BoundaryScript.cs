@@ -5,10 +5,10 @@ public class BoundaryScript : MonoBehaviour {
 	// Use this for initialization
 	void Start () 
 	{
-		Vector3 refScale = transform.position;
+		Vector3 refPos = transform.position;
 		// Kept half a unit left of the camera's left edge at start.
-		refScale.x = GameManager.Instance.getCameraLeft () - .5f;
-		transform.position = refScale;
+		refPos.x = GameManager.Instance.getCameraLeft () - .5f;
+		transform.position = refPos;
 	}
 	
 	// Update is called once per frame

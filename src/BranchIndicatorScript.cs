@@ -38,11 +38,11 @@ public class BranchIndicatorScript : MonoBehaviour {
 	}
 
 	void SetIndicatorPos(){
-		Vector2 ViewportPosition = RectTransformUtility.WorldToScreenPoint(Camera.main, indicatorPos);
+		Vector2 screenPosition = RectTransformUtility.WorldToScreenPoint(Camera.main, indicatorPos);
 
 		// Screen pixels count from the bottom-left. Subtracting half the canvas size turns them
 		// into an offset from the canvas centre.
-		indicatorRect.anchoredPosition =ViewportPosition - canvasRectT.sizeDelta/2f;
+		indicatorRect.anchoredPosition =screenPosition - canvasRectT.sizeDelta/2f;
 	}
 
 	void IndicatorFadeOut()

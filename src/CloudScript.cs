@@ -94,9 +94,9 @@ public class CloudScript : MonoBehaviour {
 
 	void RandomVel ()
 	{
-		Vector3 refScale = Vector3.zero;
-		refScale.x = Random.Range (minSpeed, maxSpeed);
-		GetComponent<Rigidbody2D>().velocity = refScale;
+		Vector3 vel = Vector3.zero;
+		vel.x = Random.Range (minSpeed, maxSpeed);
+		GetComponent<Rigidbody2D>().velocity = vel;
 	}
 
 	void RandomPos (float xPos)
@@ -106,10 +106,10 @@ public class CloudScript : MonoBehaviour {
 		botBound = GameObject.Find ("CloudBot").transform;
 		
 		// mess up cloud pos
-		Vector3 refScale = transform.position;
-		refScale.x = xPos;
-		refScale.y = Random.Range (botBound.position.y, topBound.position.y);
-		transform.position = refScale;
+		Vector3 refPos = transform.position;
+		refPos.x = xPos;
+		refPos.y = Random.Range (botBound.position.y, topBound.position.y);
+		transform.position = refPos;
 	}
 
 	void RandomScale ()

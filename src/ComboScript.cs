@@ -52,9 +52,9 @@ public class ComboScript : MonoBehaviour {
 	}
 
 	void SetComboPos(){
-		Vector2 ViewportPosition = RectTransformUtility.WorldToScreenPoint(Camera.main, comboPos);
+		Vector2 screenPosition = RectTransformUtility.WorldToScreenPoint(Camera.main, comboPos);
 
-		comboTextRect.anchoredPosition =ViewportPosition - canvasRectT.sizeDelta/2f;
+		comboTextRect.anchoredPosition =screenPosition - canvasRectT.sizeDelta/2f;
 	}
 
 	void SetComboNum(string score)

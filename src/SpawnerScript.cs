@@ -16,10 +16,10 @@ public class SpawnerScript : MonoBehaviour {
 	{
 		inactive = false;
 		
-		Vector3 refScale = transform.position;
-		refScale.y = refObj.transform.position.y;
-		refScale.x = GameManager.Instance.getCameraRight ();
-		transform.position = refScale;
+		Vector3 refPos = transform.position;
+		refPos.y = refObj.transform.position.y;
+		refPos.x = GameManager.Instance.getCameraRight ();
+		transform.position = refPos;
 		
 		inactive = true;
 	}
@@ -51,25 +51,25 @@ public class SpawnerScript : MonoBehaviour {
 		else
 		{
 			// fit the next platform move
-			Vector3 refScale = transform.position;
+			Vector3 refPos = transform.position;
 			if (curObj != null)
 			{
 				// While idle, the spawner follows the last spawned object so the next starts at
 				// its right edge minus smallDistOffset.
-				refScale.x = curObj.transform.position.x + (curObj.GetComponent<Renderer>().bounds.size.x * 1) - smallDistOffset;
+				refPos.x = curObj.transform.position.x + (curObj.GetComponent<Renderer>().bounds.size.x * 1) - smallDistOffset;
 			}
-			transform.position = refScale;
+			transform.position = refPos;
 		}
 	}
 	
 	void FixedPosX()
 	{
 		// fit the next platform move
-		Vector3 refScale = transform.position;
+		Vector3 refPos = transform.position;
 
 		// Plan B
-		refScale.x = transform.position.x + objects[0].GetComponent<Renderer>().bounds.size.x - smallDistOffset;
-		transform.position = refScale;
+		refPos.x = transform.position.x + objects[0].GetComponent<Renderer>().bounds.size.x - smallDistOffset;
+		transform.position = refPos;
 	}
 	
 	void RandomPosX ()
@@ -86,9 +86,9 @@ public class SpawnerScript : MonoBehaviour {
 			newPosX = transform.position.x + smallDistOffset;
 		}
 		
-		Vector3 refScale = transform.position;
-		refScale.x = newPosX;
-		transform.position = refScale;
+		Vector3 refPos = transform.position;
+		refPos.x = newPosX;
+		transform.position = refPos;
 	}
 	
 	void Spawn()

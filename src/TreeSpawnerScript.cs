@@ -16,10 +16,10 @@ public class TreeSpawnerScript : MonoBehaviour {
 		
 		GameObject refObj = GameObject.Find ("Tree_1st");
 		
-		Vector3 refScale = transform.position;
-		refScale.y = refObj.transform.position.y;
-		refScale.x = GameManager.Instance.getCameraRight ();
-		transform.position = refScale;
+		Vector3 refPos = transform.position;
+		refPos.y = refObj.transform.position.y;
+		refPos.x = GameManager.Instance.getCameraRight ();
+		transform.position = refPos;
 		
 		inactive = true;
 	}
@@ -56,9 +56,9 @@ public class TreeSpawnerScript : MonoBehaviour {
 			newPosX = transform.position.x;
 		}
 		
-		Vector3 refScale = transform.position;
-		refScale.x = newPosX;
-		transform.position = refScale;
+		Vector3 refPos = transform.position;
+		refPos.x = newPosX;
+		transform.position = refPos;
 	}
 	
 	void SpawnTree()
