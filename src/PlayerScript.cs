@@ -233,7 +233,7 @@ public class PlayerScript : MonoBehaviour {
 					Vector3 spawnPos = transform.position;
 					// The first prefab is spawned 4.5 units below the cat.
 					spawnPos.y -= 4.5f;
-					GameObject g = Instantiate (rocketCatBonusScorePrefs [0], spawnPos, Quaternion.identity) as GameObject;
+					Instantiate (rocketCatBonusScorePrefs [0], spawnPos, Quaternion.identity);
 
 					PlayBonusSound ();
 				}
@@ -261,11 +261,9 @@ public class PlayerScript : MonoBehaviour {
 						spawnIndex = 5;
 					}
 
-					GameObject g = null;
+					GameObject g = rocketCatBonusScorePrefs [spawnIndex - 1];
 
-					g = rocketCatBonusScorePrefs [spawnIndex - 1];
-
-					GameObject bonusObj = Instantiate (g, spawnPos, Quaternion.identity) as GameObject;
+					Instantiate (g, spawnPos, Quaternion.identity);
 
 					PlayBonusSound ();
 

@@ -399,7 +399,7 @@ public class  TrunkScript : MonoBehaviour {
 		float addedSpeed = 0;
 		// Pitch rises from 1 at a combo of 10 or less to 3 at a combo of 50 or more; a combo of 30
 		// gives 2.
-		addedSpeed = (float)Mathf.Lerp(1,3,Mathf.InverseLerp(10,50,(float)GameManager.Instance.GetCombo()));
+		addedSpeed = Mathf.Lerp(1,3,Mathf.InverseLerp(10,50,(float)GameManager.Instance.GetCombo()));
 		audio.pitch = addedSpeed; 
 		float vol = Random.Range(volLowRange, volHighRange);
 		// Plays through a second lookup of the component instead of the cached audio field.
